@@ -1,0 +1,110 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Controls;
+using AbSettings;
+using MusicExtractor.Commands.Player;
+using MusicExtractor.Events;
+using MusicExtractor.Events.Abstract;
+using MusicExtractor.Handler;
+using MusicExtractor.ViewModel;
+using UserControl = System.Windows.Controls.UserControl;
+
+namespace MusicExtractor.Controls
+{
+    /// <summary>
+    /// Interaktionslogik für MainView.xaml
+    /// </summary>
+    public partial class MainView : UserControl
+    {
+        /// <summary>
+        /// Folder that holds one working subfolder per added video; it is created on demand before
+        /// any video is added.
+        /// </summary>
+        private readonly static string _programDir = C.ProgramDefaultDirectory;
+        /// <summary>
+        /// Static handles let MainHandler reach these controls; they point at the most recently
+        /// constructed MainView.
+        /// </summary>
+        public static StackPanel VideoPanelCont;
+        public static Button AddButton;
+        public static TextBlock AddButtonText;
+        public static Button CompressButton;
+
+        public MainView()
+        {
+            InitializeComponent();
+
+            GetMainViewElements();
+        }
+        /// <summary>
+        /// Get some control elements from the XAML
+        /// </summary>
+        private void GetMainViewElements()
+        {
+            // Must run after InitializeComponent, since the named XAML fields are null until then.
+            AddButton = this.AddBtn;
+            AddButtonText = this.AddBtnText;
+            CompressButton = this.ExtractBtn;
+            VideoPanelCont = this.VideoStack; 
+        }
+        /// <summary>
+        /// Handle drag'n'drop enter
+        /// </summary>
+        private void OnDragEnter(object sender, DragEventArgs e)
+        {          
+            // Only one video may be loaded at a time, so drops are refused once AddedVideos holds
+            // an entry.
+            if (e.Data.GetDataPresent(DataFormats.FileDrop) && C.AddedVideos.Count==0)
+            {
+                e.Effects = DragDropEffects.Copy;
+            }
+            else
+            {
+                e.Effects = DragDropEffects.None;
+            }
+        }
+        /// <summary>
+        /// Handle drag'n'drop over
+        /// </summary>
+        private void OnDragOver(object sender, DragEventArgs e)
+        {
+        }
+        /// <summary>
+        /// Handle drag'n'drop drop
+        /// </summary>
+        private void OnDrop(object sender, DragEventArgs e)
+        {
+            try
+            {
+                if (C.AddedVideos.Count == 0)
+                {
+                    if (!Directory.Exists(_programDir))
+                    {
+                        Directory.CreateDirectory(_programDir);
+                    }
+                    // The stack starts with exactly the two buttons; a third child means a video
+                    // panel is already shown.
+                    if (VideoPanelCont.Children.Count == 2)
+                    {
+                        // Only the first dropped file is used; any further files in the same drop
+                        // are ignored.
+                        var arr = (string[])e.Data.GetData(DataFormats.FileDrop, false);
+                        // The Uri round trip turns the dropped path into its LocalPath form before
+                        // the name is taken.
+                        var filePath = new Uri(arr[0]);
+                        var filename = Path.GetFileName(filePath.LocalPath);
+                        MainHandler.AddVideo(filename, filePath.LocalPath);
+                    }
+                }
+            }
+            catch (Exception exception)
+            {
+                // The FileDrop data is a string array, so this message shows the array type rather
+                // than the paths.
+                G.log("Could not drop the file: " + e.Data.GetData(DataFormats.FileDrop, false) + " Exception: " + exception);
+            }
+        }
+    }
+}
