@@ -55,14 +55,14 @@ namespace PritaNix{
 
         /// <summary>
         /// Writes a JPEG at quality 80 to outPutFile, replacing any existing file, and returns its
-        /// file Uri. The pixel budget applied is 480000. An image already within it is re-encoded
+        /// file Uri. The pixel budget applied is maxPixel. An image already within it is re-encoded
         /// at its decoded size.
         /// </summary>
         public static Uri ScaleImage(Uri uri, string outPutFile, int maxPixel)
         {
             // 1. read old pic
             BitmapImage oldBitmapImage = new BitmapImage(uri);
-            Size newSize = scalePixelByWidth(oldBitmapImage.PixelWidth, oldBitmapImage.PixelHeight, 480000);
+            Size newSize = scalePixelByWidth(oldBitmapImage.PixelWidth, oldBitmapImage.PixelHeight, maxPixel);
 
             // Only the width is set when redecoding, so the decoder keeps the aspect ratio and the
             // result matches newSize.

@@ -48,11 +48,11 @@ namespace PritaNix
 		        // restored bounds.
 		        var mouseAboveTop = this.Top;
 		        this.WindowState = WindowState.Normal;
-		        // DragMove returns only after the button is released, so the Top assignment below
-		        // applies once the drag ends.
-		        this.DragMove();
+		        // DragMove returns only after the button is released, so Top is set before the
+		        // drag starts.
 		        this.UpdateLayout();
                 this.Top = mouseAboveTop;
+		        this.DragMove();
 		    }
         }
 		

@@ -1,0 +1,9 @@
+using System.Windows.Controls;
+
+namespace PritaNix{
+    public partial class MinimizeButton : UserControl{
+        public MinimizeButton(){
+            InitializeComponent();
+        }
+    }
+}
