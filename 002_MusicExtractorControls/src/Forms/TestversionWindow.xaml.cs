@@ -20,7 +20,7 @@ namespace MusicExtractor.Controls.Forms
         public TextBlock ActualVersionHint;
         public Button UpgradeBtn;
         public TextBlock NoUpgradeLnk;
-        private bool IsExpired;
+        internal bool IsExpired;
 
         public TestversionWindow()
         {

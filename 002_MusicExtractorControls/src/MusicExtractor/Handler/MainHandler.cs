@@ -10,8 +10,6 @@ using AbSettings;
 using AbSettingsKeeper;
 using Microsoft.Win32;
 using MusicExtractor.Controls;
-using MusicExtractor.Events;
-using MusicExtractor.Events.Abstract;
 using MusicExtractor.ViewModel;
 using File = System.IO.File;
 using Image = System.Drawing.Image;
