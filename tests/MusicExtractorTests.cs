@@ -14,6 +14,7 @@ namespace Tests
             Assert.Equal(205, MainViewModel.DurationToSeconds("00:03:25"));
             Assert.Equal(0, MainViewModel.DurationToSeconds(""));
             Assert.Equal(0, MainViewModel.DurationToSeconds("0325"));
+            Assert.Equal(0, MainViewModel.DurationToSeconds("ab:cd:ef"));
         }
 
         [Fact]

@@ -98,9 +98,8 @@ namespace MusicExtractor.Controls
             }
             catch (Exception exception)
             {
-                // The FileDrop data is a string array, so this message shows the array type rather
-                // than the paths.
-                G.log("Could not drop the file: " + e.Data.GetData(DataFormats.FileDrop, false) + " Exception: " + exception);
+                // The FileDrop data is a string array; its paths are logged.
+                G.log("Could not drop the file: " + string.Join(", ", e.Data.GetData(DataFormats.FileDrop, false) as string[] ?? new string[0]) + " Exception: " + exception);
             }
         }
     }

@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using MusicExtractor.ViewModel;
 
 namespace MusicExtractor.Controls
 {
@@ -35,6 +36,20 @@ namespace MusicExtractor.Controls
 
             OutputProgressText = this.OutputProgress;
             ProgressViewBar = this.ProgressView;
+        }
+
+        /// <summary>
+        /// The reverse of MainHandler.AddVideo, so that the next video can be added.
+        /// </summary>
+        private void OnRemoveVideo(object sender, RoutedEventArgs e)
+        {
+            C.AddedVideos.Remove(((VideopanelViewmodel)DataContext).Name);
+            C.AddedVideoViews.Remove(this);
+            C.ActivVideoPanel = null;
+            MainView.VideoPanelCont.Children.Remove(this);
+            MainView.AddButton.Visibility = Visibility.Visible;
+            MainView.AddButtonText.Visibility = Visibility.Visible;
+            MainView.CompressButton.Visibility = Visibility.Hidden;
         }
     }
 }

@@ -129,6 +129,7 @@ namespace MusicExtractor.Handler
                     // This makes the stack hold three children, which blocks further drops in
                     // MainView.OnDrop.
                     MainView.VideoPanelCont.Children.Add(panel);
+                    G.log(filepath + " was succesfully added to the videoviewpanel! at: " + DateTime.Now);
                 }
 
                 else if (!(string.IsNullOrWhiteSpace(filename) || string.IsNullOrEmpty(filename)) && IsVideoPath(filename) && Exists(filename))
@@ -144,9 +145,6 @@ namespace MusicExtractor.Handler
             {
                 G.log(filepath + " could not be added to the videoviewpanel! " + exception);
             }
-            // This line runs after every path, including failures and rejected files, so the log
-            // alone does not prove the add succeeded.
-            G.log(filepath + " was succesfully added to the videoviewpanel! at: " + DateTime.Now);
         }
 
 
@@ -175,12 +173,11 @@ namespace MusicExtractor.Handler
         {
             // "00:00:00" is returned when the file is empty, missing, or ffmpeg gives no duration.
             string res = "00:00:00";
-            // FileInfo.Length throws for a missing file before Exists is checked; the caller's
-            // catch then logs the failure.
+            // Exists is checked before Length, which would throw for a missing file.
             var fi = new FileInfo(filePath);
             var strB = new StringBuilder();
             Ffmpeg = new Process();
-            if (fi.Length != 0 && fi.Exists && filePath != null)
+            if (fi.Exists && fi.Length != 0 && filePath != null)
             {
                 try
                 {
@@ -210,14 +207,14 @@ namespace MusicExtractor.Handler
                         Ffmpeg.Start();
 
                         Ffmpeg.PriorityClass = ProcessPriorityClass.BelowNormal;
+                        // stderr is read to its end before the wait, so a large output cannot fill
+                        // the pipe buffer and stall ffmpeg.
+                        var outputreader = Ffmpeg.StandardError;
+                        var output = outputreader.ReadToEnd();
                         while (!Ffmpeg.HasExited)
                         {
                             Ffmpeg.WaitForExit(50);
                         }
-                        // stderr is read only after exit, so a very large output could fill the
-                        // pipe buffer and stall the wait loop.
-                        var outputreader = Ffmpeg.StandardError;
-                        var output = outputreader.ReadToEnd();
                         if (output.Contains("Duration:"))
                         {
                             //Duration: 00:03:35.25, start: 0.000000, bitrate: 249 kb/s

@@ -361,12 +361,12 @@ namespace MusicExtractor.ViewModel
                 else if (!myFile.Exists || myFile.Length == 0)
                 {
                     MessageBox.Show(Language.Instance.ExtractionUnsuccessfull, Language.Instance.ExtractionUnsuccessfullHint);
-                    G.log("Error output for the file: " + _pathToPlay + " is: " + ErrorOutput.ToString());
+                    G.log("Error output for the file: " + _pathToPlay + " is: " + string.Join(Environment.NewLine, ErrorOutput));
                 }
             }
             else
             {
-                G.log("Error output for file: " + _pathToPlay + " is: " + ErrorOutput);
+                G.log("Error output for file: " + _pathToPlay + " is: " + string.Join(Environment.NewLine, ErrorOutput));
             }
         }
 
@@ -417,9 +417,6 @@ namespace MusicExtractor.ViewModel
                     }
                     catch (FormatException exception)
                     {
-                        hours = Convert.ToInt32(splitTimes[0]);
-                        minutes = Convert.ToInt32(splitTimes[1]);
-                        durationInSeconds = Convert.ToInt32(splitTimes[2]);
                         G.log("Those strings caused the exception: " + splitTimes[0] + splitTimes[1] + splitTimes[2] + "exception string: " + exception);
                     }
                     // Example: "00:03:25" gives 25 + 3 * 60 + 0 * 3600 = 205 whole seconds.
