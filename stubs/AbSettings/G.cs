@@ -126,7 +126,8 @@ namespace AbSettings
                 if (m_language == null)
                 {
                     string chosen = Sk.GetEntry("Language") ?? "English";
-                    m_language = GetLanguages().FirstOrDefault(l => l.Name == chosen) ?? GetLanguages().FirstOrDefault(l => l.Name == "English");
+                    var languages = GetLanguages();
+                    m_language = languages.FirstOrDefault(l => l.Name == chosen) ?? languages.FirstOrDefault(l => l.Name == "English");
                 }
                 return m_language;
             }
