@@ -17,9 +17,10 @@ namespace MusicExtractor.Controls
     {
         /// <summary>
         /// Folder that holds one working subfolder per added video; it is created on demand before
-        /// any video is added.
+        /// any video is added. It is read from C.ProgramDefaultDirectory at each use, so a folder chosen in
+        /// the settings is used at once.
         /// </summary>
-        private readonly static string _programDir = C.ProgramDefaultDirectory;
+        private static string _programDir => C.ProgramDefaultDirectory;
         /// <summary>
         /// Static handles let MainHandler reach these controls; they point at the most recently
         /// constructed MainView.

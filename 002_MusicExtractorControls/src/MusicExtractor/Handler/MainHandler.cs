@@ -23,9 +23,9 @@ namespace MusicExtractor.Handler
     class MainHandler
     {
         /// <summary>
-        /// Same folder as in MainView; both create it if missing.
+        /// Same folder as in MainView, read from C.ProgramDefaultDirectory at each use; both create it if missing.
         /// </summary>
-        private readonly static string _programDir = C.ProgramDefaultDirectory;
+        private static string _programDir => C.ProgramDefaultDirectory;
         public static Process Ffmpeg;
         private readonly static Random RandomGen = new Random();
         public MainHandler()
