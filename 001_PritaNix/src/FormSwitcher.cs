@@ -29,6 +29,9 @@ namespace PritaNix{
         }
 
         public void ShowForm(UIElement form, MoveingTypes moveType) {
+            // The form already shown stays as it is.
+            if (m_grid.Children.Count > 0 && m_grid.Children[m_grid.Children.Count - 1] == form)
+                return;
             if (moveType == MoveingTypes.Next)
                 showFormFromNext(form);
             else if (moveType == MoveingTypes.Down)
@@ -45,7 +48,7 @@ namespace PritaNix{
         }
 
         private void showFormFromNext(UIElement form) {
-            // The form is still in the grid, either current or sliding out, so adding it again
+            // The form is still in the grid, sliding out, so adding it again
             // would fail. A pool thread waits up to 1000 ms for a finished slide, then retries on
             // the UI thread. The retry queues itself again if the form is still there.
             if (m_grid.Children.IndexOf(form) != -1) {

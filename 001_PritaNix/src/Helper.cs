@@ -63,7 +63,7 @@ namespace PritaNix
                     return false;
                 Uri t = new Uri(uristring);
 
-                Application.GetResourceStream(t);
+                Application.GetResourceStream(t)?.Stream.Dispose();
                 return true;
             }
             catch (Exception)

@@ -22,7 +22,7 @@ namespace PritaNix{
         public static DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(Link), new PropertyMetadata(TextCallback));
         
         private static void TextCallback(DependencyObject d, DependencyPropertyChangedEventArgs e){
-            (d as Link).m_text.Text = e.NewValue.ToString();
+            (d as Link).m_text.Text = (string)e.NewValue;
         }
 
         [System.ComponentModel.Category("Common"), System.ComponentModel.Browsable(true)]

@@ -39,7 +39,7 @@ namespace PritaNix
         public void Start() {
             if (!IsLoading) {
                 m_isLoading = true;
-                ((Storyboard)this.FindResource("mystoryboard")).Begin(this);
+                ((Storyboard)this.FindResource("mystoryboard")).Begin(this, true);
                 m_in.Begin(this);
             }
         }
@@ -50,7 +50,7 @@ namespace PritaNix
         public void Stop() {
             if (IsLoading) {
                 m_isLoading = false;
-                ((Storyboard)this.FindResource("mystoryboard")).Remove();
+                ((Storyboard)this.FindResource("mystoryboard")).Remove(this);
                 m_out.Begin(this);
             }
         }
@@ -61,7 +61,7 @@ namespace PritaNix
         /// </summary>
         private void Storyboard_Completed(object sender, EventArgs e) {
             if (IsLoading) {
-                ((Storyboard)this.FindResource("mystoryboard")).Begin(this);
+                ((Storyboard)this.FindResource("mystoryboard")).Begin(this, true);
             }
         }
 

@@ -413,7 +413,8 @@ namespace PritaNix
 				case Win32.Message.WM_ERASEBKGND:
 					// Clears the device context passed in wParam to white and marks the message
 					// handled so default erasing is skipped.
-					System.Drawing.Graphics.FromHdc(wParam).Clear(System.Drawing.Color.White);
+					using (var graphics = System.Drawing.Graphics.FromHdc(wParam))
+						graphics.Clear(System.Drawing.Color.White);
 					handled = true;
 					break;
 
