@@ -89,11 +89,11 @@ namespace MusicExtractor.Controls
                         // Only the first dropped file is used; any further files in the same drop
                         // are ignored.
                         var arr = (string[])e.Data.GetData(DataFormats.FileDrop, false);
-                        // The Uri round trip turns the dropped path into its LocalPath form before
-                        // the name is taken.
-                        var filePath = new Uri(arr[0]);
-                        var filename = Path.GetFileName(filePath.LocalPath);
-                        MainHandler.AddVideo(filename, filePath.LocalPath);
+                        // The dropped path is used as it is, so a '#' or '%' in it stays part of
+                        // the name.
+                        var filePath = arr[0];
+                        var filename = Path.GetFileName(filePath);
+                        MainHandler.AddVideo(filename, filePath);
                     }
                 }
             }

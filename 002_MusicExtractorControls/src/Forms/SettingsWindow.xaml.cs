@@ -161,6 +161,7 @@ namespace MusicExtractor.Controls.Forms
                         Application.Current.Shutdown();
                     else
                         Application.Current.Shutdown();
+                    return;
                 }
                 MessageBox.Show(Utils.Language.Instance.RootFolderChanged, Utils.Language.Instance.RootFolderChangedHint);
             }

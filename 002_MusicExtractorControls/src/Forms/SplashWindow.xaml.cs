@@ -33,7 +33,8 @@ namespace MusicExtractor.Controls.Forms
             if (WindowLoading == null)
                 return;
 
-            WindowLoading.Close();
+            // The splash belongs to its own thread, so it is closed there.
+            WindowLoading.Dispatcher.Invoke(() => WindowLoading.Close());
             WindowLoading = null;
         }
 
@@ -42,6 +43,7 @@ namespace MusicExtractor.Controls.Forms
             if (WindowLoading != null)
                 return;
 
+            var shown = new ManualResetEventSlim();
             mThread = new Thread(new ThreadStart(() =>
             {
                 SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext(Dispatcher.CurrentDispatcher));
@@ -49,10 +51,16 @@ namespace MusicExtractor.Controls.Forms
                 WindowLoading = new SplashWindow();
                 WindowLoading.Closed += (s, e) => Dispatcher.CurrentDispatcher.BeginInvokeShutdown(DispatcherPriority.Background);
                 WindowLoading.Show();
+                shown.Set();
                 Dispatcher.Run();
             }));
 
-            ShowForm();
+            // The splash runs on its own STA thread, so it keeps painting while the caller works;
+            // the caller waits until it is shown, so CloseForm finds it.
+            mThread.SetApartmentState(ApartmentState.STA);
+            mThread.IsBackground = true;
+            mThread.Start();
+            shown.Wait();
         }
 
     }

@@ -176,6 +176,8 @@ namespace MusicExtractor.Handler
             // Exists is checked before Length, which would throw for a missing file.
             var fi = new FileInfo(filePath);
             var strB = new StringBuilder();
+            // The previous probe's process is released before a new one takes the field.
+            Ffmpeg?.Dispose();
             Ffmpeg = new Process();
             if (fi.Exists && fi.Length != 0 && filePath != null)
             {

@@ -183,8 +183,11 @@ namespace MusicExtractor.ViewModel
                     MessageBox.Show(Language.Instance.ProcessNotFound, Language.Instance.ProcessNotFoundHint);
                 }
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                G.log("Extraction could not be started for: " + C.FilePath + " " + exception);
+                MessageBox.Show(Language.Instance.ExtractionUnsuccessfull, Language.Instance.ExtractionUnsuccessfullHint);
+                return;
             }
             G.log(C.FilePath + " was played successfully on the video player at: " + DateTime.Now);
         }
@@ -347,18 +350,18 @@ namespace MusicExtractor.ViewModel
             SetMp3Tags(_pathToPlay);
             //extraction has finished:
             C.IsExtracting = false;
-            // Only an exit code of -1 is treated as failure here; otherwise success is judged by
-            // the output file existing with a non-zero length.
+            // An exit code of -1 is only logged; otherwise success needs exit code 0 and the output
+            // file existing with a non-zero length.
             if (_exitCode != -1)
             {
-                if (myFile.Exists && myFile.Length != 0)
+                if (_exitCode == 0 && myFile.Exists && myFile.Length != 0)
                 {
                     //Successfull / check if the file plays
                     var endExtractionWindow = new EndExtractionWindow(_pathToPlay);
                     // Modal; the completion handler stays blocked until the window is closed.
                     endExtractionWindow.ShowDialog();
                 }
-                else if (!myFile.Exists || myFile.Length == 0)
+                else
                 {
                     MessageBox.Show(Language.Instance.ExtractionUnsuccessfull, Language.Instance.ExtractionUnsuccessfullHint);
                     G.log("Error output for the file: " + _pathToPlay + " is: " + string.Join(Environment.NewLine, ErrorOutput));
