@@ -22,12 +22,6 @@ namespace MusicExtractor.Controls.Forms
             InitializeComponent();
         }
 
-        static void ShowForm()
-        {
-            WindowLoading = new SplashWindow();
-            WindowLoading.Show();
-        }
-
         public static void CloseForm()
         {
             if (WindowLoading == null)
